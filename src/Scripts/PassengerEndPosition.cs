@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class PassengerEndPosition : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	void OnTriggerEnter(Collider other){
+		if(other.GetComponent<Collider>().tag.Equals("passengers")){
+			ParkingPositionScript.PassengerCount++;
+			other.gameObject.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ChallanPositionScript : MonoBehaviour {
+
+	public GameObject DialougeBox;
+
+	public void DialougeBoxFalse(){
+		DialougeBox.SetActive(false);
+	}
+
+	void OnTriggerEnter(Collider other){
+		if(other.GetComponent<Collider>().tag.Equals("Player")){
+			DialougeBox.SetActive(true);
+		}
+	}
+}

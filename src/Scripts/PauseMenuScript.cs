@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PauseMenuScript : MonoBehaviour {
+
+	public static bool isGamePaused;
+
+}

@@ -101,6 +101,7 @@ namespace UnityEngine {
 		bool awoken, started;
 
 		bool alive => GameObject.all.Contains(gameObject);
+		bool runs => alive && enabled && gameObject.activeInHierarchy;
 
 		public static void print(object message) => Console.WriteLine(message);
 
@@ -140,10 +141,10 @@ namespace UnityEngine {
 			Time.time += Time.deltaTime;
 			List<MonoBehaviour> running = Running();
 			foreach(MonoBehaviour b in running.Where(b => !b.awoken)){ b.awoken = true; Send(b, "Awake"); }
-			foreach(MonoBehaviour b in running.Where(b => !b.started && b.enabled && b.alive && b.gameObject.activeInHierarchy)){ b.started = true; Send(b, "Start"); }
+			foreach(MonoBehaviour b in running.Where(b => !b.started && b.runs)){ b.started = true; Send(b, "Start"); }
 			input?.Invoke();
 			foreach(MonoBehaviour b in Running().Where(b => b.started)){
-				if(b.enabled && b.alive && b.gameObject.activeInHierarchy) Send(b, "Update");
+				if(b.runs) Send(b, "Update");
 			}
 			foreach(Timer t in timers.ToList()){
 				if(!t.owner.alive) timers.Remove(t);

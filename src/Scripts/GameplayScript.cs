@@ -14,7 +14,7 @@ public class GameplayScript : MonoBehaviour {
 	public Text RewardText;
 
 	void Awake(){
-		GameObject borderPolice = Instantiate(Resources.Load("Border Police Ready")) as GameObject;
+		Instantiate(Resources.Load("Border Police Ready"));
 	}
 
 	// Use this for initialization
@@ -70,12 +70,12 @@ public class GameplayScript : MonoBehaviour {
 		int totalLevelnew = PlayerPrefs.GetInt("totalLevels",1);
 		int currentLevelNum = PlayerPrefs.GetInt("CurrentLevel", 1);
 		int coins = PlayerPrefs.GetInt("UserCash");
-		coins = coins + (1000 * (int)currentLevelNum);
-		RewardText.text = (1000 * (int)currentLevelNum) + " coins";
+		coins = coins + (1000 * currentLevelNum);
+		RewardText.text = (1000 * currentLevelNum) + " coins";
 		PlayerPrefs.SetInt("UserCash", coins);
 		if(currentLevelNum == totalLevelnew){
 			totalLevelnew =  totalLevelnew + 1; 
-			PlayerPrefs.SetInt("totalLevels", (int)totalLevelnew);
+			PlayerPrefs.SetInt("totalLevels", totalLevelnew);
 		}
 		isGameComplete = true;
 		HideGameButtons();

@@ -43,10 +43,10 @@ public class ExitCarScript : MonoBehaviour {
 		exitCarButton.SetActive(false);
 		FindObjectOfType<VehicleCameraController>().target = playerCom.transform;
 		FindObjectOfType<GameplayScript>().HideGameButtons();
-		carKinematic1.GetComponent<Rigidbody>().isKinematic = true;
-		carKinematic2.GetComponent<Rigidbody>().isKinematic = true;
-		carKinematic3.GetComponent<Rigidbody>().isKinematic = true;
-		carKinematic4.GetComponent<Rigidbody>().isKinematic = true;
+		carKinematic1.isKinematic = true;
+		carKinematic2.isKinematic = true;
+		carKinematic3.isKinematic = true;
+		carKinematic4.isKinematic = true;
 		int currentBus = PlayerPrefs.GetInt("SelectedBus",1);
 		if(currentBus==1){
 			player.transform.position = playerPos1.transform.position;
@@ -60,10 +60,10 @@ public class ExitCarScript : MonoBehaviour {
 	}
 	
 	public void CarKinematicFalse(){
-		carKinematic1.GetComponent<Rigidbody>().isKinematic = false;
-		carKinematic2.GetComponent<Rigidbody>().isKinematic = false;
-		carKinematic3.GetComponent<Rigidbody>().isKinematic = false;
-		carKinematic4.GetComponent<Rigidbody>().isKinematic = false;
+		carKinematic1.isKinematic = false;
+		carKinematic2.isKinematic = false;
+		carKinematic3.isKinematic = false;
+		carKinematic4.isKinematic = false;
 	}
 	
 	public void OkButtonclicked(){
@@ -87,7 +87,7 @@ public class ExitCarScript : MonoBehaviour {
 	}
 	void StartDance(){
 		Dancesound.enabled = true;
-		PlayerAnimator.transform.FindChild("Harry").gameObject.transform.parent=null;
+		PlayerAnimator.transform.FindChild("Harry").parent=null;
 		FakePoliceMan.SetActive(true);
 		FakePoliceMan.transform.position = PlayerAnimator.transform.position;
 		PlayerAnimator.SetActive(false);

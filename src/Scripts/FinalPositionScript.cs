@@ -64,17 +64,17 @@ public class FinalPositionScript : MonoBehaviour {
 		Characters.SetActive(true);
 		GameObject characters = this.transform.FindChild("Characters").gameObject;
 		
-		(characters.transform.GetChild(0).GetComponent<SWS.splineMove>()).enabled=true;
+		characters.transform.GetChild(0).GetComponent<SWS.splineMove>().enabled=true;
 		characters.transform.GetChild(0).GetComponent<Animator>().SetBool("walk",true);
 	}
 	void OnTriggerEnter(Collider other){
-		if(other.GetComponent<Collider>().tag.Equals("Player")){
+		if(other.tag.Equals("Player")){
 			isInParkingPosition = true;
 			parkingImage.gameObject.SetActive(true);
 		}
 	}
 	void OnTriggerExit(Collider other){
-		if(other.GetComponent<Collider>().tag.Equals("Player")){
+		if(other.tag.Equals("Player")){
 			isInParkingPosition = false;
 			parkingImage.fillAmount = 0;
 			parkingImage.gameObject.SetActive(false);

@@ -70,18 +70,18 @@ public class ParkingPositionScript : MonoBehaviour {
 	public void DoorOpenButtonClicked(){
 		GameObject characters = this.transform.FindChild("Characters").gameObject;
 
-		(characters.transform.GetChild(0).GetComponent<SWS.splineMove>()).enabled=true;
+		characters.transform.GetChild(0).GetComponent<SWS.splineMove>().enabled=true;
 		characters.transform.GetChild(0).GetComponent<Animator>().SetBool("walk",true);
 		OpenGateButton.SetActive(false);
 	}
 	void OnTriggerEnter(Collider other){
-		if(other.GetComponent<Collider>().tag.Equals("Player")){
+		if(other.tag.Equals("Player")){
 			isInParkingPosition = true;
 			parkingImage.gameObject.SetActive(true);
 		}
 	}
 	void OnTriggerExit(Collider other){
-		if(other.GetComponent<Collider>().tag.Equals("Player")){
+		if(other.tag.Equals("Player")){
 			isInParkingPosition = false;
 			parkingImage.fillAmount = 0;
 			parkingImage.gameObject.SetActive(false);
